@@ -16,6 +16,7 @@ public class CombinationsController : MonoBehaviour
     public List<Card> cards = new List<Card>();
 
     public bool isFiveCardOneSuit;
+    public bool isStraightOneSuit;
     public int[] fiveCardsOneSuit;
 
     public int fourEqualsCardValueId = -1;
@@ -47,6 +48,7 @@ public class CombinationsController : MonoBehaviour
         curCombinationRange = -1;
         curCombinationCardValue = -1;
         isFiveCardOneSuit = false;
+        isStraightOneSuit = false;
         fourEqualsCardValueId = -1;
         highCard = -1;
         streetStartCardValue = -1;
@@ -118,6 +120,10 @@ public class CombinationsController : MonoBehaviour
         }
 
         List<Card> curCardsOrderByDes = curCards.OrderByDescending(a => a.value).ToList();
+
+        // A straight flush needs the straight's five values in this suit; the wheel's start, 12,
+        // wraps to 0.
+        isStraightOneSuit = streetStartCardValue != -1 && Enumerable.Range(streetStartCardValue, 5).All(v => curCards.Exists(a => (int)a.value == v % 13));
 
         // Keeps only the top five of the suit; with six or seven suited cards the lowest are
         // dropped.
@@ -221,7 +227,8 @@ public class CombinationsController : MonoBehaviour
         }
 
         // Each start index needs four more cards after it, so there are Count - 4 windows; the
-        // first match is the highest straight since the list is descending.
+        // first match is the highest straight since the list is descending, and its fifth card is
+        // the start value.
         for (int i = 0; i < cardsInOrder.Count - 4; i++)
         {
             if (((int)cardsInOrder[i+1].value - (int)cardsInOrder[i].value == -1) &&
@@ -229,7 +236,7 @@ public class CombinationsController : MonoBehaviour
                 ((int)cardsInOrder[i+3].value - (int)cardsInOrder[i].value == -3) &&
                 ((int)cardsInOrder[i+4].value - (int)cardsInOrder[i].value == -4))
             {
-                streetStartCardValue = (int)cardsInOrder[i].value;
+                streetStartCardValue = (int)cardsInOrder[i + 4].value;
                 break;
             }
         }
@@ -249,9 +256,8 @@ public class CombinationsController : MonoBehaviour
 
     private void CheckRoyalFlush()
     {
-        // A start value of 8 means the straight ends on the ace; the flush and the straight are
-        // not checked to be the same cards.
-        if (isFiveCardOneSuit && streetStartCardValue == 8)
+        // A start value of 8 means the straight ends on the ace.
+        if (isStraightOneSuit && streetStartCardValue == 8)
         {
             curCombinationRange = 9;
         }
@@ -259,7 +265,7 @@ public class CombinationsController : MonoBehaviour
 
     private void CheckStraightFlush()
     {
-        if (isFiveCardOneSuit && streetStartCardValue != 8 && streetStartCardValue != -1)
+        if (isStraightOneSuit && streetStartCardValue != 8)
         {
             curCombinationRange = 8;
         }
@@ -275,8 +281,8 @@ public class CombinationsController : MonoBehaviour
 
     private void CheckFullHouse()
     {
-        // The pair slot being filled is required, so two trips without a pair do not count here.
-        if (threeEqualsCardValueIds[0] != -1 && twoEqualsCardValueIds[0] != -1)
+        // A second three of a kind serves as the pair.
+        if (threeEqualsCardValueIds[0] != -1 && (twoEqualsCardValueIds[0] != -1 || threeEqualsCardValueIds[1] != -1))
         {
             curCombinationRange = 6;
         }

@@ -765,7 +765,8 @@ public class GameController : MonoBehaviour
                 }
             }
 
-            // Straights and straight flushes are ranked only by the value where the street starts.
+            // Straights and straight flushes are ranked only by the value where the street starts;
+            // the wheel's start, the ace at 12, ranks lowest, so each start is shifted up by one.
             if (maxRange == 8 || maxRange == 4)
             {
                 Debug.Log("straight | straight flush");
@@ -776,14 +777,14 @@ public class GameController : MonoBehaviour
                     bool swapFind = false;
                     for (int i = 1; i < combinationValues.Count; i++)
                     {
-                        if (combinationValues[i].streetStartCardValue > combinationValues[i - 1].streetStartCardValue)
+                        if ((combinationValues[i].streetStartCardValue + 1) % 13 > (combinationValues[i - 1].streetStartCardValue + 1) % 13)
                         {
                             combinationValues.RemoveAt(i - 1);
                             maxCardsValues.RemoveAt(i - 1);
                             swapFind = true;
                             break;
                         }
-                        else if (combinationValues[i].streetStartCardValue < combinationValues[i - 1].streetStartCardValue)
+                        else if ((combinationValues[i].streetStartCardValue + 1) % 13 < (combinationValues[i - 1].streetStartCardValue + 1) % 13)
                         {
                             combinationValues.RemoveAt(i);
                             maxCardsValues.RemoveAt(i);

@@ -106,7 +106,7 @@ public class PlayersController : MonoBehaviour
                 GameController.instance.LoseGame();
             }
 
-            if (curPlayers.Count <= 1)
+            else if (curPlayers.Count <= 1)
             {
                 GameController.instance.WinGame();
             }
@@ -453,7 +453,8 @@ public class PlayersController : MonoBehaviour
                 EndGameBeforTime();
             }
 
-            if (isCanFoldStartPlayer)
+            // When the others have folded, the hand ends even though nobody has acted.
+            if (isCanFoldStartPlayer && curPlayers.Count > 1)
                 return;
 
             EndBettingRound();

@@ -15,6 +15,11 @@ public class StaticMenu : MonoBehaviour
     public float timeToUseBonus = 4 * 60;
 
 
+    void Start()
+    {
+        UpdateInfo();
+    }
+
     public void UpdateInfo()
     {
         avatarImage.sprite = PlayerData.instance.avatars[PlayerData.instance.usedAvatarId].avatar;
@@ -43,6 +48,8 @@ public class StaticMenu : MonoBehaviour
 
     void Update()
     {
+        timeToUseBonus -= Time.deltaTime;
+        SetTimer((int)timeToUseBonus);
         // Re-evaluated every frame, so the button unlocks as soon as SetTimer passes zero or less.
         LuckyBonusButton.interactable = time <= 0;
     }

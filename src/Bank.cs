@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[System.Serializable]
+public class Bank
+{
+    public int bankMoney;
+    public Text bankMoneyText;
+    public GameObject chipImageGO;
+}

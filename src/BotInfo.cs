@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BotInfo
+{
+    public bool isMale;
+    public string name;
+    public Sprite avatar;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class IntArray
+{
+    public int[] array;
+}
