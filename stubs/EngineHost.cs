@@ -208,7 +208,7 @@ namespace UnityEngine
             }
             foreach (Transform child in gameObject.transform.children.ToArray())
             {
-                if (child.gameObject.activeSelf)
+                if (child.gameObject.isActive)
                 {
                     Activated(child.gameObject);
                 }

@@ -99,11 +99,6 @@ namespace UnityEngine
             EngineHost.objects.Add(this);
         }
 
-        public bool activeSelf
-        {
-            get { return isActive; }
-        }
-
         public bool activeInHierarchy
         {
             get { return isActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -172,11 +167,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : Component
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public T GetComponentInChildren<T>() where T : Component
-        {
-            return gameObject.GetComponentInChildren<T>();
         }
 
         public T GetComponentInParent<T>() where T : Component

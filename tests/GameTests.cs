@@ -41,6 +41,7 @@ public class GameTests
         Play.WaitForMyTurn();
         GameController game = GameController.instance;
         Player you = game.playersController.players[0];
+        Assert.Equal("your turn", game.audioController.audioSource.lastPlayedClip.name);
         Assert.True(Host.Find("Check") ^ Host.Find("Call"));
         Assert.NotNull(Host.Find("RaisePanel"));
         Assert.Null(Host.Find("AllIn"));

@@ -3,15 +3,16 @@ using Xunit;
 public class TutorialTests
 {
     /// <summary>
-    /// Plays a level from the scene by following its hints, and checks that the hand reaches its
-    /// end with the board dealt, the hands opened and the level's last hint shown.
+    /// Plays a level from the scene by following its hints, hints holding the hint shown on each
+    /// of your turns, and checks that the hand reaches its end with the board dealt and the hands
+    /// opened.
     /// </summary>
     [Theory]
-    [InlineData(0, new[] { "Raise", "Check", "Call", "Check" }, "Hint4", 64)]
-    [InlineData(1, new[] { "Call", "Check", "Call", "Raise" }, "Hint4", 100)]
-    [InlineData(2, new[] { "Check", "Check", "Call", "Check" }, "Hint2", 60)]
-    [InlineData(3, new[] { "Call", "Raise", "Check", "Check" }, "Hint2", 140)]
-    public void LevelPlaysToTheEndOfTheHand(int level, string[] steps, string lastHint, int bank)
+    [InlineData(0, new[] { "Raise", "Check", "Call", "Check" }, "2344", 64)]
+    [InlineData(1, new[] { "Call", "Check", "Call", "Raise" }, "1234", 100)]
+    [InlineData(2, new[] { "Check", "Check", "Call", "Check" }, "1122", 60)]
+    [InlineData(3, new[] { "Call", "Raise", "Check", "Check" }, "1222", 140)]
+    public void LevelPlaysToTheEndOfTheHand(int level, string[] steps, string hints, int bank)
     {
         Play.Start("tutorial", level);
         TutorialController tutorial = TutorialController.instance;
@@ -22,6 +23,7 @@ public class TutorialTests
             Play.Wait(0.5f);
             if (!tutorial.isGameEnd && playersController.curActivePlayerId >= 0 && playersController.curPlayers[playersController.curActivePlayerId] == playersController.players[0])
             {
+                Assert.NotNull(Play.Shown("Hint" + hints[step]));
                 Play.Click(steps[step++]);
             }
         }
@@ -38,6 +40,5 @@ public class TutorialTests
             Assert.Equal(player.cards[0].sprite.name, Play.Shown(player.gameObject.name + "Card1"));
         }
         Assert.Equal(bank.ToString(), Play.Shown("Bank0"));
-        Assert.NotNull(Play.Shown(lastHint));
     }
 }
