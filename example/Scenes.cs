@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using TalroDor.VSRATE;
 using UnityEngine;
 using UnityEngine.Events;
