@@ -30,6 +30,7 @@ public class Bot : MonoBehaviour
 
         player.debugTypeText.text = botType.ToString();
 
+        maxDelay = GameController.instance.playersController.botsInfos.botParams[(int)botType].maxDelay;
         foldDangerLevel = GameController.instance.playersController.botsInfos.botParams[(int)botType].foldDangerLevel;
         callDangerLevel = GameController.instance.playersController.botsInfos.botParams[(int)botType].callDangerLevel;
         raiseDangerLevel = GameController.instance.playersController.botsInfos.botParams[(int)botType].raiseDangerLevel;

@@ -108,10 +108,18 @@ public class GameTests
         Assert.NotNull(bot);
         Assert.Equal(bot.botType.ToString(), Play.Shown(first.gameObject.name + "Type"));
         Assert.Equal(playersController.botsInfos.botParams[(int)bot.botType].foldDangerLevel, bot.foldDangerLevel);
+        Assert.Equal(playersController.botsInfos.botParams[(int)bot.botType].maxDelay, bot.maxDelay);
 
-        Play.Wait(bot.maxDelay);
-        Assert.NotSame(first, playersController.curPlayers[playersController.curActivePlayerId]);
-        Assert.Contains(Play.Shown(first.gameObject.name + "Name"), new[] { "Call", "Check", "Fold", "All in" });
+        int bet = first.betMoney;
+        float waited = 0;
+        while (waited < 10 && first == playersController.curPlayers[playersController.curActivePlayerId])
+        {
+            Play.Wait(0.1f);
+            waited += 0.1f;
+        }
+        Assert.InRange(waited, 2, bot.maxDelay + 0.1f);
+        // A raise shows as the bet; the other steps show their name.
+        Assert.True(first.betMoney > bet || new[] { "Call", "Check", "Fold", "All in" }.Contains(Play.Shown(first.gameObject.name + "Name")));
     }
 
     [Fact]
