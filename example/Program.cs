@@ -21,7 +21,15 @@ public static class Program
             }
             if (line.Length > 0)
             {
-                Console.Write(Host.Execute(line));
+                // As the engine logs an exception thrown by a script and goes on.
+                try
+                {
+                    Console.Write(Host.Execute(line));
+                }
+                catch (Exception exception)
+                {
+                    Console.WriteLine(exception);
+                }
             }
         }
     }
