@@ -14,11 +14,6 @@ namespace UnityEngine
             return obj != null && !obj.isDestroyed;
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         /// <summary>
         /// Clones the object with its components' fields and its children under parent; the
         /// clone's behaviours wake at once.

@@ -105,7 +105,6 @@ public class GameTests
         }
         Player first = playersController.curPlayers[playersController.curActivePlayerId];
         Bot bot = first.GetComponent<Bot>();
-        Assert.NotNull(bot);
         Assert.Equal(bot.botType.ToString(), Play.Shown(first.gameObject.name + "Type"));
         Assert.Equal(playersController.botsInfos.botParams[(int)bot.botType].foldDangerLevel, bot.foldDangerLevel);
         Assert.Equal(playersController.botsInfos.botParams[(int)bot.botType].maxDelay, bot.maxDelay);
@@ -123,26 +122,29 @@ public class GameTests
     }
 
     [Fact]
-    public void TheRoundEndsWhenBetsMatchAndTheFlopComes()
+    public void EachRoundEndsWhenBetsMatchAndTheNextStreetComes()
     {
         Play.Start("game");
         GameController game = GameController.instance;
         int chips = game.playersController.players.Sum(player => player.allMoney + player.betMoney);
-        while (game.curStageId == 0)
+        for (int stage = 1; stage <= 3; stage++)
         {
-            Play.WaitForMyTurn();
-            if (game.curStageId == 0)
+            while (game.curStageId < stage)
             {
-                Play.Click(Host.Find("Call") ? "Call" : "Check");
+                Play.WaitForMyTurn();
+                if (game.curStageId < stage)
+                {
+                    Play.Click(Host.Find("Call") ? "Call" : "Check");
+                }
             }
-        }
 
-        Assert.All(game.playersController.players, player => Assert.Equal(0, player.betMoney));
-        Assert.Equal(chips, game.playersController.players.Sum(player => player.allMoney) + game.deck.banks[0].bankMoney);
-        Assert.Equal(game.deck.banks[0].bankMoney.ToString(), Play.Shown("Bank0"));
-        Play.Wait(0.5f);
-        Assert.NotNull(Play.Shown("Board3"));
-        Assert.Null(Play.Shown("Board4"));
+            Assert.All(game.playersController.players, player => Assert.Equal(0, player.betMoney));
+            Assert.Equal(chips, game.playersController.players.Sum(player => player.allMoney) + game.deck.banks[0].bankMoney);
+            Assert.Equal(game.deck.banks[0].bankMoney.ToString(), Play.Shown("Bank0"));
+            Play.Wait(0.5f);
+            Assert.NotNull(Play.Shown("Board" + (stage + 2)));
+            Assert.Null(Play.Shown("Board" + (stage + 3)));
+        }
     }
 
     [Fact]
@@ -205,7 +207,12 @@ public class GameTests
     public void TheLastSeatWithChipsWinsTheGameAndRestartTakesTheBuyIn()
     {
         Play.Start("game");
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
         Play.Showdown("K Hearts c7 Hearts c2 Hearts J Spades c3 Clubs", "c4 Hearts c9 Hearts", "a Spades a Clubs");
+        Console.SetOut(console);
+        Assert.DoesNotContain("Ad shown", output.ToString());
         GameController game = GameController.instance;
         foreach (Player bot in game.playersController.players.Skip(1))
         {
