@@ -11,7 +11,7 @@ public class BackController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (GameController.instance) {
+		if (GameController.instance && PlayerData.instance) {
 			// An index past the end of either array falls back to its last sprite, so both arrays
 			// must be non-empty.
 			if (PlayerData.instance.selectedLocation < backSprites.Length) {

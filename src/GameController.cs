@@ -302,13 +302,17 @@ public class GameController : MonoBehaviour
             GetRewards(bankId, winnerIds);
         }
 
-        PlayerData.instance.countPlayedCards++;
-
-        // Counts hands, not matches. An ad shows on every fifth hand, for example the 5th, 10th
-        // and 15th.
-        if (PlayerData.instance.countPlayedCards % 5 == 0)
+        // Without PlayerData, as when the scene is started directly, no hands are counted.
+        if (PlayerData.instance)
         {
-            GMHZ_Show.Instance.ShowNow();
+            PlayerData.instance.countPlayedCards++;
+
+            // Counts hands, not matches. An ad shows on every fifth hand, for example the 5th, 10th
+            // and 15th.
+            if (PlayerData.instance.countPlayedCards % 5 == 0)
+            {
+                GMHZ_Show.Instance.ShowNow();
+            }
         }
 
         // Invoke uses the method name as a string, so renaming StartGame stops the next hand from
@@ -399,9 +403,9 @@ public class GameController : MonoBehaviour
                 {
                     // Repeated adjacent swaps put the pair values in descending order, so index 0
                     // holds the highest pair.
-                    for (int pairId = 1; pairId < combinationValues[i].twoEqualsCardValueIds.Length; pairId++)
+                    for (int ordId = 0; ordId < 2; ordId++)
                     {
-                        for (int ordId = 0; ordId < 2; ordId++)
+                        for (int pairId = 1; pairId < combinationValues[i].twoEqualsCardValueIds.Length; pairId++)
                         {
                             if (combinationValues[i].twoEqualsCardValueIds[pairId] > combinationValues[i].twoEqualsCardValueIds[pairId - 1])
                             {
@@ -939,7 +943,7 @@ public class GameController : MonoBehaviour
         playersController.curPlayers[winnerId].OnPlayerWin();
         AddWinnerObject(winnerId);
         // Stats are counted only for the human, and use the winning rank of the bank just settled.
-        if (playersController.curPlayers[winnerId] == playersController.players[playerId])
+        if (playersController.curPlayers[winnerId] == playersController.players[playerId] && PlayerData.instance)
         {
             switch (combinationValues[0].range)
             {
@@ -982,7 +986,7 @@ public class GameController : MonoBehaviour
         // The marker starts 70 units below the winner and rises 200 units over 4 seconds before it
         // is destroyed.
         tempTransform.position = playersController.curPlayers[winnerID].transform.position - Vector3.up * 70;
-        tempTransform.DOLocalMoveY(tempTransform.position.y + 200, 4).OnComplete(() =>
+        tempTransform.DOLocalMoveY(tempTransform.localPosition.y + 200, 4).OnComplete(() =>
         {
             Destroy(tempGO);
         }

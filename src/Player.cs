@@ -222,8 +222,7 @@ public class Player : MonoBehaviour
 
         isPlayerAllIn = true;
 
-        // This reaches GameController without a null check, unlike the other actions.
-        GameController.instance.playersController.allInCount++;
+        (GameController.instance ? GameController.instance.playersController : TutorialController.instance.playersController).allInCount++;
 
         if (allMoney > 0)
         {
@@ -232,7 +231,11 @@ public class Player : MonoBehaviour
 
         // This records the seat's total street bet at the moment it goes all-in, after any
         // remaining chips have been pushed in.
-        GameController.instance.deck.allIns.Add(betMoney);
+        // The tutorial pays out no pots, so only the main game splits them at the all-in.
+        if (GameController.instance)
+        {
+            GameController.instance.deck.allIns.Add(betMoney);
+        }
         OnPlayerAllIn();
     }
 

@@ -430,9 +430,8 @@ public class PlayersController : MonoBehaviour
             // are played out immediately.
             if (allInCount < curPlayers.Count - 1)
             {
-                // Index 0 is never compared, because the loop starts at 1. Seats that are all-in
-                // are allowed to have lower bets.
-                for (int i = 1; i < curPlayers.Count; i++)
+                // Seats that are all-in are allowed to have lower bets.
+                for (int i = 0; i < curPlayers.Count; i++)
                 {
                     if (lastBetMoney != curPlayers[i].betMoney)
                     {
@@ -664,9 +663,8 @@ public class PlayersController : MonoBehaviour
 
                 float giftChance = Random.value;
 
-                // Each bot has a 10% chance of showing a random gift. This reads PlayerData
-                // without checking whether it exists.
-                if (giftChance < 0.1f && players[i].giftImage)
+                // Each bot has a 10% chance of showing a random gift from PlayerData's gifts.
+                if (giftChance < 0.1f && players[i].giftImage && PlayerData.instance)
                 {
                     players[i].giftImage.sprite = PlayerData.instance.gifts[Random.Range(0, PlayerData.instance.gifts.Count)].giftSprite;
                     players[i].giftImage.color = Color.white;

@@ -10,6 +10,7 @@ public class PossibleCombinationsController : MonoBehaviour {
     public int[] maxCardsValue;
 
     public bool isFiveCardOneSuit;
+    public bool isStraightOneSuit;
 
     public int[] threeEqualsCardValueIds;
 
@@ -42,6 +43,7 @@ public class PossibleCombinationsController : MonoBehaviour {
         curCombinationRange = -1;
         curCombinationCardValue = -1;
         isFiveCardOneSuit = false;
+        isStraightOneSuit = false;
         fourEqualsCardValueId = -1;
         highCard = -1;
         streetStartCardValue = -1;
@@ -99,6 +101,8 @@ public class PossibleCombinationsController : MonoBehaviour {
             if (suitCounts[(int)cards[i].suit] >= 4)
             {
                 curCombinationCardValue = (int)cards.FindAll(c => c.suit == cards[i].suit).OrderByDescending(a => a.value).First().value;
+                // The straight can be a flush too when four of its five values are in this suit.
+                isStraightOneSuit = streetStartCardValue != -1 && cards.Count(c => c.suit == cards[i].suit && (int)c.value >= streetStartCardValue && (int)c.value <= streetStartCardValue + 4) >= 4;
                 return true;
             }            
         }
@@ -168,7 +172,8 @@ public class PossibleCombinationsController : MonoBehaviour {
     [ContextMenu("FindStreet")]
     void FindStreet()
     {
-        // The cards are sorted from high to low, and the loop checks windows of four cards.
+        // The cards are sorted from high to low, and the loop checks windows of four cards with
+        // one card per value.
         List<Card>  cardsTemp = cards.OrderByDescending(a => a.value).ToList();
 
         maxCardsValue = new int[cardsTemp.Count];
@@ -178,18 +183,24 @@ public class PossibleCombinationsController : MonoBehaviour {
             maxCardsValue[i] = (int)cardsTemp[i].value;
         }
 
+        cardsTemp = cardsTemp.GroupBy(a => a.value).Select(a => a.First()).ToList();
+
         for (int i = 0; i < cardsTemp.Count - 3; i++)
         {
-            // A window passes when its first and fourth cards differ by exactly 4. For example,
-            // values 9,8,6,5 give 5 - 9 = -4, so 9 is stored. The last matching window wins.
-            if ((int)cardsTemp[i + 3].value - (int)cardsTemp[i].value == -4)
-                streetStartCardValue = (int)cardsTemp[i].value;
+            // A window passes when its four values lie within five in a row, so one more card at
+            // most makes the straight. For example, values 9,8,6,5 give 5 - 9 = -4, so 5 is the
+            // start; an ace-high window starts at TEN. The first, highest matching window wins.
+            if ((int)cardsTemp[i + 3].value - (int)cardsTemp[i].value >= -4)
+            {
+                streetStartCardValue = System.Math.Min((int)cardsTemp[i + 3].value, (int)CardValue.TEN);
+                break;
+            }
         }
 
         if (streetStartCardValue != -1)
         {
             Debug.Log("Find " + streetStartCardValue + " street");
-            // This gives the start value plus 4, for example 13 when the start value is 9.
+            // The straight's top card: the start value plus 4.
             curCombinationCardValue = streetStartCardValue + 4;
             return;
         }
@@ -197,7 +208,7 @@ public class PossibleCombinationsController : MonoBehaviour {
 
     void CheckRoyalFlush()
     {
-        if (isFiveCardOneSuit && streetStartCardValue == (int)CardValue.TEN)
+        if (isStraightOneSuit && streetStartCardValue == (int)CardValue.TEN)
         {
             curCombinationRange = 9;
         }
@@ -205,7 +216,7 @@ public class PossibleCombinationsController : MonoBehaviour {
 
     void CheckStraightFlush()
     {
-        if (isFiveCardOneSuit && streetStartCardValue != (int)CardValue.TEN && streetStartCardValue != -1)
+        if (isStraightOneSuit && streetStartCardValue != (int)CardValue.TEN && streetStartCardValue != -1)
         {
             curCombinationRange = 8;
         }

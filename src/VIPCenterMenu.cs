@@ -36,6 +36,7 @@ public class VIPCenterMenu : MonoBehaviour
         for (int i = 0; i < elements.Length; i++)
         {
             elements[i].checkImageGO.SetActive(false);
+            elements[i].selectedImage.color = Color.white;
             // Tiers below the player's VIP level hide their points text; the current and higher
             // tiers show progress.
             if (i < PlayerData.instance.playerVIPLevel)

@@ -17,6 +17,7 @@ public class RulesTests
     [InlineData("a Spades c2 Hearts", "c3 Clubs c4 Diamonds c5 Diamonds K Hearts J Clubs", 4)]
     [InlineData("a Hearts c3 Hearts", "c7 Hearts c9 Hearts J Hearts K Spades c2 Clubs", 5)]
     [InlineData("TEN Clubs K Hearts", "c9 Hearts J Hearts Q Spades c2 Hearts c4 Hearts", 5)]
+    [InlineData("a Spades K Hearts", "Q Hearts J Hearts TEN Clubs c2 Hearts c4 Hearts", 5)]
     [InlineData("c9 Spades c9 Hearts", "c9 Clubs c7 Diamonds c7 Hearts c3 Hearts J Clubs", 6)]
     [InlineData("c9 Spades c9 Hearts", "c9 Clubs c7 Diamonds c7 Hearts c7 Spades J Clubs", 6)]
     [InlineData("c9 Spades c9 Hearts", "c9 Clubs c9 Diamonds c7 Hearts c3 Hearts J Clubs", 7)]
@@ -30,6 +31,22 @@ public class RulesTests
     }
 
     /// <summary>
+    /// The bots' estimate of what one more card can make: four of a suit a flush, four values
+    /// within five in a row a straight.
+    /// </summary>
+    [Theory]
+    [InlineData("TEN Clubs c9 Diamonds", "c7 Hearts c6 Spades c2 Hearts c3 Hearts K Hearts", 5)]
+    [InlineData("c9 Spades c8 Hearts", "c7 Clubs c6 Diamonds c5 Spades K Hearts c2 Clubs", 4)]
+    [InlineData("c9 Hearts c8 Hearts", "c8 Clubs c6 Hearts c5 Hearts K Spades c2 Clubs", 8)]
+    [InlineData("a Hearts K Hearts", "Q Hearts TEN Hearts c9 Clubs c8 Diamonds c2 Spades", 9)]
+    public void EachPossibleHandGetsItsRank(string hand, string board, int range)
+    {
+        PossibleCombinationsController possibleCombinationsController = new GameObject("Possible").AddComponent<PossibleCombinationsController>();
+        possibleCombinationsController.CheckCombinations(Play.Cards(hand), Play.Cards(board));
+        Assert.Equal(range, possibleCombinationsController.curCombinationRange);
+    }
+
+    /// <summary>
     /// winner is 0 or 1 for the hand that takes the pot, -1 for a split.
     /// </summary>
     [Theory]
@@ -39,6 +56,7 @@ public class RulesTests
     [InlineData("a Hearts c9 Hearts c4 Hearts c2 Clubs c3 Spades", "K Hearts c5 Hearts", "Q Hearts J Hearts", 0)]
     [InlineData("K Hearts K Spades c7 Diamonds c7 Clubs c2 Spades", "c7 Hearts a Clubs", "K Clubs c3 Hearts", 1)]
     [InlineData("c5 Hearts c6 Spades c7 Diamonds c8 Clubs K Spades", "c9 Hearts c2 Clubs", "c9 Spades c3 Diamonds", -1)]
+    [InlineData("c5 Hearts c5 Spades K Diamonds c8 Clubs c2 Spades", "K Hearts c8 Hearts", "Q Clubs Q Spades", 0)]
     public void TheBestHandTakesThePotAndEqualHandsSplitIt(string board, string first, string second, int winner)
     {
         Play.Start("game");
@@ -98,6 +116,29 @@ public class RulesTests
         Play.Click("Fold");
         Assert.True(game.isGameEnd);
         Assert.Equal(money + pot, last.allMoney);
+    }
+
+    [Fact]
+    public void ARoundGoesOnUntilEverySeatHasMatchedTheBet()
+    {
+        Play.Start("game");
+        Play.WaitForMyTurn();
+        GameController game = GameController.instance;
+        PlayersController playersController = game.playersController;
+        playersController.GetAllBets();
+        game.curHighestBet = 0;
+        playersController.curPlayers.RemoveRange(3, playersController.curPlayers.Count - 3);
+        playersController.lastRaiseId = 1;
+        Player shortStack = playersController.curPlayers[2];
+        shortStack.allMoney = 300;
+        shortStack.AllIn();
+        playersController.SetControlPanel();
+        int stage = game.curStageId;
+
+        // You call the all-in; the last raiser, with less in, still has to answer it.
+        Play.Click("Call");
+        Assert.Equal(stage, game.curStageId);
+        Assert.Equal(1, playersController.curActivePlayerId);
     }
 
     /// <summary>

@@ -41,4 +41,26 @@ public class TutorialTests
         }
         Assert.Equal(bank.ToString(), Play.Shown("Bank0"));
     }
+
+    [Fact]
+    public void YourLastChipsGoAllInAndTheHandPlaysOn()
+    {
+        Play.Start("tutorial", 1);
+        TutorialController tutorial = TutorialController.instance;
+        PlayersController playersController = tutorial.playersController;
+        Player you = playersController.players[0];
+        you.allMoney = 3;
+        for (int i = 0; i < 300 && !tutorial.isGameEnd; i++)
+        {
+            Play.Wait(0.5f);
+            if (!tutorial.isGameEnd && playersController.curActivePlayerId >= 0 && playersController.curPlayers[playersController.curActivePlayerId] == you)
+            {
+                Play.Click("Call");
+            }
+        }
+
+        Assert.True(you.isPlayerAllIn);
+        Assert.Equal(0, you.allMoney);
+        Assert.True(tutorial.isGameEnd);
+    }
 }
