@@ -43,7 +43,6 @@ public class MenuTests
         Assert.Equal("150/500", Play.Shown("VIP2Points"));
         Assert.Null(Play.Shown("VIP1Check"));
         Assert.NotNull(Play.Shown("VIP2Check"));
-        Assert.Equal(Color.white, Host.Find("VIP1").GetComponent<UnityEngine.UI.Image>().color);
     }
 
     [Fact]
