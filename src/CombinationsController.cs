@@ -250,14 +250,14 @@ public class CombinationsController : MonoBehaviour
         {
             // The ace-to-five straight is recorded with start value 12, only when no higher
             // straight exists.
-            streetStartCardValue = 12;
+            streetStartCardValue = (int)CardValue.a;
         }
     }
 
     private void CheckRoyalFlush()
     {
-        // A start value of 8 means the straight ends on the ace.
-        if (isStraightOneSuit && streetStartCardValue == 8)
+        // A start value of TEN means the straight ends on the ace.
+        if (isStraightOneSuit && streetStartCardValue == (int)CardValue.TEN)
         {
             curCombinationRange = 9;
         }
@@ -265,7 +265,7 @@ public class CombinationsController : MonoBehaviour
 
     private void CheckStraightFlush()
     {
-        if (isStraightOneSuit && streetStartCardValue != 8)
+        if (isStraightOneSuit && streetStartCardValue != (int)CardValue.TEN)
         {
             curCombinationRange = 8;
         }
