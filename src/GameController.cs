@@ -250,8 +250,6 @@ public class GameController : MonoBehaviour
     {
         audioController.PlayMoveCardSound();
 
-        // This delay is never yielded on. The tween duration alone sets the move time.
-        WaitForSeconds delay = new WaitForSeconds(cardDelay);
         // A clone of the face-down card flies to the target. The target only shows its sprite when
         // the move finishes, and the clone is then destroyed.
         GameObject cardGO = Instantiate(invertedCardGO, invertedCardGO.transform.parent);
@@ -289,7 +287,7 @@ public class GameController : MonoBehaviour
                 continue;
             }
 
-            List<int> winnerIds = new List<int>();
+            List<int> winnerIds;
             // combinationValues is refilled for each bank. GetReward reads it right after, so this
             // order must be kept.
             FindWinner(bankId, out winnerIds);
@@ -475,8 +473,7 @@ public class GameController : MonoBehaviour
                 // between them.
                 if (!isBreak)
                 {
-                    CombinationValue maxValue = combinationValues[0];
-                    maxValueId = maxValue.ownerId;
+                    maxValueId = combinationValues[0].ownerId;
                     isFind = true;
                 }
             }
@@ -616,8 +613,7 @@ public class GameController : MonoBehaviour
 
                 if (!isBreak)
                 {
-                    CombinationValue maxValue = combinationValues[0];
-                    maxValueId = maxValue.ownerId;
+                    maxValueId = combinationValues[0].ownerId;
                     isFind = true;
                 }
             }
@@ -701,8 +697,7 @@ public class GameController : MonoBehaviour
 
                 if (!isBreak)
                 {
-                    CombinationValue maxValue = combinationValues[0];
-                    maxValueId = maxValue.ownerId;
+                    maxValueId = combinationValues[0].ownerId;
                     isFind = true;
                 }
             }
@@ -756,15 +751,13 @@ public class GameController : MonoBehaviour
 
                     if (!isBreak)
                     {
-                        CombinationValue maxValue = combinationValues[0];
-                        maxValueId = maxValue.ownerId;
+                        maxValueId = combinationValues[0].ownerId;
                         isFind = true;
                     }
                 }
                 else
                 {
-                    CombinationValue maxValue = sortedCombinationValues.First();
-                    maxValueId = maxValue.ownerId;
+                    maxValueId = sortedCombinationValues.First().ownerId;
                     isFind = true;
                 }
             }
@@ -819,14 +812,12 @@ public class GameController : MonoBehaviour
 
                 if (!isBreak)
                 {
-                    CombinationValue maxValue = combinationValues[0];
-                    maxValueId = maxValue.ownerId;
+                    maxValueId = combinationValues[0].ownerId;
                     isFind = true;
                 }
             }
 
             int firstFive = -1;
-            int maxCount = -1;
 
             // High card, three of a kind, and any tie the branches above could not settle are
             // decided by the sorted best cards.
@@ -850,7 +841,6 @@ public class GameController : MonoBehaviour
                             isEquals = true;
                             break;
                         }
-                        maxCount = 0;
                         firstFive = maxCardsValues[0].array[valueCount];
                         //scan for max value
                         for (int i = 1; i < maxCardsValues.Count; i++)
@@ -896,8 +886,7 @@ public class GameController : MonoBehaviour
 
                 if (!isBreak)
                 {
-                    CombinationValue maxValue1 = combinationValues[0];
-                    maxValueId = maxValue1.ownerId;
+                    maxValueId = combinationValues[0].ownerId;
                     isFind = true;
                 }
             }
@@ -922,8 +911,7 @@ public class GameController : MonoBehaviour
     {
         if (winnerIds.Count == 1)
         {
-            int rewardAmount = deck.GetBank(bankId);
-            GetReward(winnerIds[0], rewardAmount);
+            GetReward(winnerIds[0], deck.GetBank(bankId));
         }
         else
         {
