@@ -501,7 +501,7 @@ public class GameController : MonoBehaviour
                 // sort twoEqualsCardValueIds
                 for (int i = 0; i < combinationValues.Count; i++)
                 {
-                    for (int pairId = 0; pairId < 2; pairId++)
+                    for (int ordId = 0; ordId < 2; ordId++)
                     {
                         for (int cardId = 1; cardId < combinationValues[i].twoEqualsCardValueIds.Length; cardId++)
                         {
@@ -526,19 +526,19 @@ public class GameController : MonoBehaviour
 
                     for (int i = 0; i < combinationValues.Count; i++)
                     {
-                        for (int valueId1 = 0; valueId1 < combinationValues[i].twoEqualsCardValueIds.Length; valueId1++)
+                        for (int pairId = 0; pairId < combinationValues[i].twoEqualsCardValueIds.Length; pairId++)
                         {
-                            if (combinationValues[i].twoEqualsCardValueIds[valueId1] > maxPairIds[i])
+                            if (combinationValues[i].twoEqualsCardValueIds[pairId] > maxPairIds[i])
                             {
-                                maxPairIds[i] = combinationValues[i].twoEqualsCardValueIds[valueId1];
+                                maxPairIds[i] = combinationValues[i].twoEqualsCardValueIds[pairId];
                             }
                         }
 
-                        for (int valueId2 = 0; valueId2 < combinationValues[i].threeEqualsCardValueIds.Length; valueId2++)
+                        for (int threeId = 0; threeId < combinationValues[i].threeEqualsCardValueIds.Length; threeId++)
                         {
-                            if (combinationValues[i].threeEqualsCardValueIds[valueId2] > maxThreeIds[i])
+                            if (combinationValues[i].threeEqualsCardValueIds[threeId] > maxThreeIds[i])
                             {
-                                maxThreeIds[i] = combinationValues[i].threeEqualsCardValueIds[valueId2];
+                                maxThreeIds[i] = combinationValues[i].threeEqualsCardValueIds[threeId];
                             }
                         }
                     }
@@ -626,15 +626,15 @@ public class GameController : MonoBehaviour
                 for (int i = 0; i < combinationValues.Count; i++)
                 {
                     // Four passes of adjacent swaps sort the five flush cards in descending order.
-                    for (int address = 0; address < 4; address++)
+                    for (int ordId = 0; ordId < 4; ordId++)
                     {
-                        for (int value = 1; value < combinationValues[i].fiveCardsOneSuit.Length; value++)
+                        for (int cardId = 1; cardId < combinationValues[i].fiveCardsOneSuit.Length; cardId++)
                         {
-                            if (combinationValues[i].fiveCardsOneSuit[value] > combinationValues[i].fiveCardsOneSuit[value - 1])
+                            if (combinationValues[i].fiveCardsOneSuit[cardId] > combinationValues[i].fiveCardsOneSuit[cardId - 1])
                             {
-                                int swap = combinationValues[i].fiveCardsOneSuit[value - 1];
-                                combinationValues[i].fiveCardsOneSuit[value - 1] = combinationValues[i].fiveCardsOneSuit[value];
-                                combinationValues[i].fiveCardsOneSuit[value] = swap;
+                                int swap = combinationValues[i].fiveCardsOneSuit[cardId - 1];
+                                combinationValues[i].fiveCardsOneSuit[cardId - 1] = combinationValues[i].fiveCardsOneSuit[cardId];
+                                combinationValues[i].fiveCardsOneSuit[cardId] = swap;
                             }
                         }
                     }
@@ -650,17 +650,17 @@ public class GameController : MonoBehaviour
                     for (int cardCount = 0; cardCount < combinationValues[0].fiveCardsOneSuit.Length; cardCount++)
                     {
                         swapFind = false;
-                        int swap = combinationValues[0].fiveCardsOneSuit[cardCount];
+                        int value = combinationValues[0].fiveCardsOneSuit[cardCount];
                         for (int i = 1; i < combinationValues.Count; i++)
                         {
-                            if (combinationValues[i].fiveCardsOneSuit[cardCount] > swap)
+                            if (combinationValues[i].fiveCardsOneSuit[cardCount] > value)
                             {
                                 combinationValues.RemoveAt(0);
                                 maxCardsValues.RemoveAt(0);
                                 swapFind = true;
                                 break;
                             }
-                            else if (combinationValues[i].fiveCardsOneSuit[cardCount] < swap)
+                            else if (combinationValues[i].fiveCardsOneSuit[cardCount] < value)
                             {
                                 combinationValues.RemoveAt(i);
                                 maxCardsValues.RemoveAt(i);
