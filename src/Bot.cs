@@ -93,7 +93,7 @@ public class Bot : MonoBehaviour
         {
             // This uses the share of the highest bet already put in. 50 of 200 with highBetKoef
             // 0.25 lowers danger by 0.0625.
-            dangerLevel -= ((float)player.betMoney / (float)GameController.instance.curHighestBet) * highBetKoef;
+            dangerLevel -= ((float)player.betMoney / GameController.instance.curHighestBet) * highBetKoef;
         }
 
         // A highest bet above half the bot's remaining money raises danger. For example, 600
