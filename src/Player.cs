@@ -36,7 +36,7 @@ public class Player : MonoBehaviour
                 betMoneyText;
     public Image avatarImage;
     public Text nameText;
-    string name;
+    string playerName;
     public Image timerImage;
     public Text debugTypeText;
     public Image giftImage;
@@ -306,13 +306,13 @@ public class Player : MonoBehaviour
 
     public void SetName(string name)
     {
-        this.name = name;
+        playerName = name;
         SetNameText();
     }
 
     private void SetNameText()
     {
-        nameText.text = name;
+        nameText.text = playerName;
     }
 
     /// <summary>
