@@ -126,10 +126,10 @@ public class Deck : MonoBehaviour
     }
 
     /// <summary>
-    /// Splits each player's bet in arr across pots using the all-in amounts as caps; arr is indexed
-    /// by player position.
+    /// Splits each player's bet in bets across pots using the all-in amounts as caps; bets is
+    /// indexed by player position.
     /// </summary>
-    public void AddBankMoney(List<int> arr)
+    public void AddBankMoney(List<int> bets)
     {
         Debug.Log("startAddToBank");
 
@@ -162,11 +162,11 @@ public class Deck : MonoBehaviour
         if (orderedCount > 0)
         {
 
-            for (int i = 0; i < arr.Count; i++)
+            for (int i = 0; i < bets.Count; i++)
             {
                 for (int j = 0; j < allIns.Count; j++)
                 {
-                    if (arr[i] > allIns[j])
+                    if (bets[i] > allIns[j])
                     {
                         // Each pot takes the slice between the previous cap and this one; e.g.
                         // caps 100 and 300 and a bet of 500 put 100, 200 and 200 into three pots.
@@ -189,7 +189,7 @@ public class Deck : MonoBehaviour
 
                         if (j == allIns.Count - 1)
                         {
-                            banks[curUseBankCount].bankMoney += (arr[i] - allIns[j]);
+                            banks[curUseBankCount].bankMoney += (bets[i] - allIns[j]);
                             banks[curUseBankCount].bankMoneyText.text = banks[curUseBankCount].bankMoney.ToString();
                             if (banks[curUseBankCount].chipImageGO)
                             {
@@ -199,7 +199,7 @@ public class Deck : MonoBehaviour
                     }
                     else
                     {
-                        if (arr[i] == allIns[j])
+                        if (bets[i] == allIns[j])
                         {
                             banks[curUseBankCount - allIns.Count + j].bankMoney += allIns[j];
 
@@ -222,11 +222,11 @@ public class Deck : MonoBehaviour
                             }
                             break;
                         }
-                        else if (arr[i] < allIns[j])
+                        else if (bets[i] < allIns[j])
                         {
                             // A bet below the cap fills only part of that slice and stops at this
                             // pot.
-                            banks[curUseBankCount - allIns.Count + j].bankMoney += arr[i];
+                            banks[curUseBankCount - allIns.Count + j].bankMoney += bets[i];
 
                             if (j - 1 >= 0)
                             {
@@ -253,9 +253,9 @@ public class Deck : MonoBehaviour
         else
         {
             // Without all-ins everything goes into the current open pot.
-            for (int i = 0; i < arr.Count; i++)
+            for (int i = 0; i < bets.Count; i++)
             {
-                banks[curUseBankCount].bankMoney += arr[i];
+                banks[curUseBankCount].bankMoney += bets[i];
                 banks[curUseBankCount].bankMoneyText.text = banks[curUseBankCount].bankMoney.ToString();
                 if (banks[curUseBankCount].chipImageGO)
                 {

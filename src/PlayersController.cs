@@ -619,15 +619,15 @@ public class PlayersController : MonoBehaviour
     /// </summary>
     public IntArray GetAllBets()
     {        
-        IntArray ia = new IntArray();
-        ia.array = new int[players.Count];
+        IntArray bets = new IntArray();
+        bets.array = new int[players.Count];
         
         for (int i = 0; i < players.Count; i++)
         {
-            ia.array[i] = players[i].GetBetToBank();
+            bets.array[i] = players[i].GetBetToBank();
         }
 
-        return ia;
+        return bets;
     }
 
     public void SetPossibleBanks(int idPlayer, int idBank)
